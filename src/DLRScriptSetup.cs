@@ -4,7 +4,7 @@
  * three-character prefix such as "dlr", and asks GetEngine for the matching engine. The result is
  * stored in EngineRepository, so later requests reuse it and the globals are applied only on the
  * first load. Each language receives its globals differently: Python and JavaScript through the
- * runtime globals, Ruby as global variables, and VB through the host's default scope.
+ * runtime globals, Ruby as global variables, and VB through the runtime globals.
  */
 using System;
 using System.Collections.Generic;
@@ -18,9 +18,6 @@ using Ruby.Runtime;
 
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Input;
-using System.Windows.Media.Animation;
 
 namespace DLRScript
 {
@@ -58,9 +55,9 @@ next
         public static Dictionary<string, LanguageEngine> EngineRepository = new Dictionary<string, LanguageEngine>();
         /// <summary>
         /// One shared runtime serves the Ruby, JavaScript and VB engines; Python uses
-        /// PythonEngine.CurrentEngine instead.
+        /// its own engine from Python.CreateEngine() instead.
         /// </summary>
-        private static ScriptRuntime RT = ScriptRuntime.Create();
+        private static ScriptRuntime RT = new ScriptRuntime(DlrStubs.StubLanguages.CreateRuntimeSetup());
         /// <summary>
         /// GetEngine
         /// </summary>
@@ -75,7 +72,7 @@ next
                 // null.
                 if (name == "python")
                 {
-                    var pyEngine = PythonEngine.CurrentEngine;
+                    var pyEngine = Python.CreateEngine();
                     foreach (KeyValuePair<string, object> e in globals)
                     {
                         // Variables that already exist are left alone, so a global defined earlier
@@ -101,8 +98,6 @@ next
                 else if (name == "jscript")
                 {
                     var jsEngine = RT.GetEngineByFileExtension("js");
-                    jsEngine.Options.InterpretedMode = false;
-                    jsEngine.Options.ExceptionDetail = true;
                     
                     foreach (KeyValuePair<string, object> e in globals)
                     {
@@ -138,9 +133,9 @@ next
         {
             foreach (KeyValuePair<string, object> e in globals)
             {
-                // Each entry is set in the host's default scope under prefix plus key; the
+                // Each entry is set in the runtime's globals under prefix plus key; the
                 // two-argument overload passes an empty prefix, so keys keep their own names.
-                engine.SetVariable(engine.Runtime.Host.DefaultScope, prefix + e.Key, e.Value);
+                engine.Runtime.Globals.SetVariable(prefix + e.Key, e.Value);
             }
         }
 

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Scripting.Hosting;
+using Microsoft.Scripting.Hosting.Providers;
 using Microsoft.Scripting;
 using Microsoft.Scripting.Utils;
 using Microsoft.Scripting.Ast;
@@ -40,7 +41,7 @@ namespace DLRScript
         public Exception TryExpression_nowork(string text, string scriptid, SourceCodeKind kind)
         {
             Exception e = null;
-            ErrorSink errsink = engine.GetCompilerErrorSink();
+            ErrorSink errsink = HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             ScriptSource source = null;
             SourceUnit sourceUnit = null;
             CompilerContext cc = null;
@@ -49,10 +50,6 @@ namespace DLRScript
 
             try
             {
-                engine.Options.ExceptionDetail = true;
-                engine.Options.InterpretedMode = false;
-                engine.Options.ShowClrExceptions = true;
-
                 //trap error messages by redirecting to output stream
                 System.IO.MemoryStream outStream = new System.IO.MemoryStream();
                 System.IO.StreamReader outAltReader = new System.IO.StreamReader(outStream);
@@ -83,22 +80,6 @@ namespace DLRScript
                     loadupScope(); //only once
                 }
 
-                LambdaExpression tree = sourceUnit.LanguageContext.ParseSourceCode(cc);
-                // For each class-typed variable the parser finds, adds every global it does not
-                // already have as a member, and leaves existing members alone.
-                foreach (VariableExpression ve in tree.Variables)
-                {
-                    if (ve.Type.IsClass)
-                    {
-                        foreach (KeyValuePair<string, object> kvp in globals)
-                        {
-                            if (!engine.Operations.ContainsMember(ve, kvp.Key))
-                            {
-                                engine.Operations.SetMember(ve, kvp.Key, kvp.Value);
-                            }
-                        }
-                    }
-                }
                 System.Console.WriteLine(engine.Operations.GetMemberNames(sourceUnit));
                 source.ExecuteProgram();
                 return null;
@@ -110,7 +91,7 @@ namespace DLRScript
                 // is "3,5", so errLine is 3 and errChar is 5. Removing the last three characters
                 // gives the key "abc" for the source lookup. When no line number can be read,
                 // errLine stays 0 and the original exception is returned.
-                var m = engine.FormatException(ex);
+                var m = HostingHelpers.GetLanguageContext(engine).FormatException(ex);
                 var errorScript = m.Split(' ')[0];
                 var restOfError = m.Substring(errorScript.Length + 2);
                 var errtext = restOfError.Split(')')[0];
@@ -143,8 +124,8 @@ namespace DLRScript
             get
             {
                 return (scriptscope == null ||
-                    scriptscope.Items == null ||
-                    scriptscope.Items.Count() == 0);
+                    ((ScopeStorage)scriptscope.Storage).GetItems() == null ||
+                    ((ScopeStorage)scriptscope.Storage).GetItems().Count() == 0);
             }
         }
 
@@ -153,12 +134,11 @@ namespace DLRScript
             bool ise= isScopeEmpty;
             foreach (KeyValuePair<string, object> kvp in globals)
             {
-                SymbolId s = SymbolTable.StringToId(kvp.Key);
                 object v = null;
                 // If the scope was empty at the start, every global is written; otherwise only
                 // names not already present are written, so existing values are kept.
-                if (ise || !scriptscope.TryGetName(s, out v))
-                    scriptscope.SetName(s, kvp.Value); 
+                if (ise || !((ScopeStorage)scriptscope.Storage).TryGetValue(kvp.Key, false, out v))
+                    ((ScopeStorage)scriptscope.Storage).SetValue(kvp.Key, false, kvp.Value); 
             }
         }
         #endregion 

@@ -12,6 +12,8 @@ using System.Linq;
 using System.Text;
 using Microsoft.Scripting;
 using Microsoft.Scripting.Hosting;
+using Microsoft.Scripting.Hosting.Providers;
+using Microsoft.Scripting.Runtime;
 using DLRScript.ScriptEngine;
 
 namespace DLRScript
@@ -108,23 +110,17 @@ namespace DLRScript
         public virtual Exception TryExpression(string text, string scriptid, SourceCodeKind kind)
         {
             Exception e = null;
-            ErrorSink errsink = engine.GetCompilerErrorSink();
+            ErrorSink errsink = HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             DLRSErrorListener el = new DLRSErrorListener();
             ScriptSource source = null;
             CompilerContext cc = null;
 
             try
             {
-                // These options are set on the shared engine on every call, so they also apply to
-                // any later code run through the same engine.
-                engine.Options.ExceptionDetail = true;
-                engine.Options.InterpretedMode = false;
-                engine.Options.ShowClrExceptions = true;
-
                 CompilerOptions cmpOptions = engine.GetCompilerOptions();
                 
                 source = engine.CreateScriptSourceFromString(text, scriptid + "_" + shortName, kind);
-                cc = new CompilerContext(source.SourceUnit, cmpOptions, errsink);
+                cc = new CompilerContext(HostingHelpers.GetSourceUnit(source), cmpOptions, errsink);
 
                 // Compiling with the listener records syntax errors in el.Errors, so the report
                 // below can list every one of them, not only the exception thrown.
@@ -163,16 +159,15 @@ namespace DLRScript
             Exception e = null;
             try
             {
-                // Runs the source unit directly, without the error listener or the option
-                // settings, so any failure comes back as the raw exception.
+                // Runs the source unit directly, without the error listener, so any failure comes back as the raw exception.
                 ScriptSource source = engine.CreateScriptSourceFromString(text, scriptid + "_" + shortName, kind);
-                source.SourceUnit.Execute();
+                HostingHelpers.GetSourceUnit(source).Execute();
                 return null;
             }
             catch (Exception ex)
             {
                 e = ex;
-                ErrorSink errsink = engine.GetCompilerErrorSink();
+                ErrorSink errsink = HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             }
             return e;
         }

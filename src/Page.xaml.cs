@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Browser;
 using Microsoft.Scripting;
 using Microsoft.Scripting.Hosting;
-using Microsoft.Scripting.Silverlight;
 using System.Collections.Generic;
 using DLRScript.DOMHelp;
 

@@ -2,6 +2,8 @@ using System;
 using System.Text;
 using Ruby.Runtime;
 using Microsoft.Scripting.Hosting;
+using Microsoft.Scripting.Hosting.Providers;
+using Microsoft.Scripting.Runtime;
 using Microsoft.Scripting;
 
 namespace DLRScript
@@ -30,14 +32,13 @@ namespace DLRScript
         public Exception TryExpression(string text, string scriptid, SourceCodeKind kind)
         {
             Exception ex = null;
-            ErrorSink errorSink =  engine.GetCompilerErrorSink();
+            ErrorSink errorSink =  HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             DLRScript.ScriptEngine.DLRSErrorListener errList = new DLRScript.ScriptEngine.DLRSErrorListener();
-            engine.Options.InterpretedMode = false;
             try
             {
                 CompilerOptions options = engine.GetCompilerOptions(); 
                 ScriptSource src = engine.CreateScriptSourceFromString(text, scriptid + "_" + shortName, kind);
-                CompilerContext compContext = new CompilerContext(src.SourceUnit, options, errorSink);
+                CompilerContext compContext = new CompilerContext(HostingHelpers.GetSourceUnit(src), options, errorSink);
                 CompiledCode code = src.Compile(options, errList);
                 if (scope == null)
                 {

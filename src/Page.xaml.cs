@@ -37,6 +37,9 @@ namespace DLRScript
 
             Loaded += new RoutedEventHandler(Page_Loaded);
             HtmlPage.Document.AttachEvent("load", new EventHandler(HtmlDocument_Loaded));
+            DomApi.JSHookApi jsHooks = new DomApi.JSHookApi();
+            jsHooks.JScriptHook_Setup += new DomApi.JSHookApi.JSHookLoadEvent(Jsapi_JScriptHook_Setup);
+            HtmlPage.RegisterScriptableObject(DomApi.JSHookApi.JSSCRIPTABLEOBJECT, jsHooks);
         }
         void Page_Loaded(object sender, RoutedEventArgs e)
         {
@@ -182,7 +185,7 @@ namespace DLRScript
         }
         public int setTimeout(string fnCall, int Timeout)
         {
-            return (int)eval("setTimeout(\"" + fnCall + "\", " + Timeout + ")");
+            return Convert.ToInt32(eval("setTimeout(\"" + fnCall + "\", " + Timeout + ")"));
         }
         public void clearTimeout(int TimerHandle)
         {

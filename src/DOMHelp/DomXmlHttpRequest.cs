@@ -178,7 +178,7 @@ namespace DLRScript.DOMHelp
         }
         public void setRequestHeader(string name, string value) { _requestHeaders.Add(name,value); }
         public string responseText { get { return _result; } }
-        public XmlDoc responseXml {get {return null;}}
+        public XmlDoc responseXml {get {return XmlDoc.fromString(_result);}}
         public string status { get { return _httpStatus; } }
         public string statusText { get { return _httpStatusDesc; } }
 

@@ -1,0 +1,1 @@
+jsapi.alert("python: hello.py was downloaded")

@@ -1,0 +1,1 @@
+jsapi.alert("py from script.py")

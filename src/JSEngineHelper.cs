@@ -64,6 +64,7 @@ namespace DLRScript
                 // A later run with the same id replaces the earlier entry, so error lines are
                 // looked up in the latest text.
                 sourceCodeUnits[scriptid] = source;
+                sourceUnit = HostingHelpers.GetSourceUnit(source);
                 cc = new CompilerContext(sourceUnit, cmpOptions, errsink);
 
                 //compile first to find out if there are errors

@@ -159,7 +159,8 @@ namespace DLRScript
             Exception e = null;
             try
             {
-                // Runs the source unit directly, without the error listener, so any failure comes back as the raw exception.
+                // Runs the source unit directly, without the error listener, so any failure comes
+                // back as the raw exception.
                 ScriptSource source = engine.CreateScriptSourceFromString(text, scriptid + "_" + shortName, kind);
                 HostingHelpers.GetSourceUnit(source).Execute();
                 return null;

@@ -80,7 +80,6 @@ namespace System.Windows.Threading
         /// </summary>
         public void RunUntilIdle()
         {
-            SynchronizationContext.SetSynchronizationContext(this);
             while (true)
             {
                 Action next = null;

@@ -37,8 +37,9 @@ namespace DlrStubs
                 if (e == null)
                     throw;
                 SourceLocation at = new SourceLocation(0, Math.Max(e.LineNumber, 1), e.Column + 1);
-                errorSink.Add(sourceUnit, e.Description, new SourceSpan(at, at), 0, Severity.Error);
-                throw new SyntaxErrorException(e.Description, sourceUnit, new SourceSpan(at, at), 0, Severity.Error);
+                SourceSpan span = new SourceSpan(at, at);
+                errorSink.Add(sourceUnit, e.Description, span, 0, Severity.Error);
+                throw new SyntaxErrorException(e.Description, sourceUnit, span, 0, Severity.Error);
             }
         }
 

@@ -82,7 +82,7 @@ namespace DLRScript
                 }
 
                 System.Console.WriteLine(engine.Operations.GetMemberNames(sourceUnit));
-                source.ExecuteProgram();
+                sourceUnit.Execute(scriptscope);
                 return null;
             }
             catch (Exception ex)

@@ -74,7 +74,7 @@ namespace DLRScript
                 if (t != null && DLRScriptSetup.IsAnAvailableScriptLanguage(t))
                 {
                     DLRScript.ScriptEngine.ScriptItem s = new DLRScript.ScriptEngine.ScriptItem();
-                    s.ScriptLoading = true;
+                    s.ScriptLoading = false;
                     scriptRunner = DLRScriptSetup.LoadLanguage(t, globals);
                     s.ScriptRunner = scriptRunner;
 
@@ -152,7 +152,7 @@ namespace DLRScript
             bu.Scheme = document.DocumentUri.Scheme;
             bu.Host = document.DocumentUri.Host;
             bu.Port = document.DocumentUri.Port;
-            if(!document.DocumentUri.IsUnc) bu.Path = "/";
+            if(!document.DocumentUri.IsUnc) bu.Path = document.DocumentUri.AbsolutePath.Substring(0, document.DocumentUri.AbsolutePath.LastIndexOf('/') + 1);
             else bu.Path = "\\";    
 
             System.Uri baseuri = bu.Uri;
@@ -185,7 +185,7 @@ namespace DLRScript
         }
         public int setTimeout(string fnCall, int Timeout)
         {
-            return Convert.ToInt32(eval("setTimeout(\"" + fnCall + "\", " + Timeout + ")"));
+            return Convert.ToInt32(eval("setTimeout(\"" + System.Web.HttpUtility.JavaScriptStringEncode(fnCall) + "\", " + Timeout + ")"));
         }
         public void clearTimeout(int TimerHandle)
         {

@@ -1,6 +1,6 @@
 /*
  * The page that the tests share, as the plug-in has one page per process: a loopback server
- * serves the files of tests/page and echoes what is sent to /echo, the stand-in browser loads
+ * serves the files of tests/page (the page itself in its folder site/) and echoes what is sent to /echo, the stand-in browser loads
  * index.html from it, and the App starts as the example host starts it. Run hands more script to
  * an engine that the page loaded, the way Page runs a block, and returns what it printed.
  */
@@ -30,7 +30,7 @@ namespace DLRScript.Tests
             listener.Prefixes.Add(Address);
             listener.Start();
             Task.Run(Serve);
-            HtmlPage.Load(Address + "index.html");
+            HtmlPage.Load(Address + "site/index.html");
             LoadOutput = Capture("", () =>
             {
                 new App().Start();
@@ -106,6 +106,7 @@ namespace DLRScript.Tests
                     body = File.ReadAllText(file);
                 else
                     context.Response.StatusCode = 404;
+                context.Response.AddHeader("X-Served", "yes");
                 if (body != null)
                     context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(body));
                 context.Response.Close();

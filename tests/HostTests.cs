@@ -18,7 +18,7 @@ namespace DLRScript.Tests
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
             start.ArgumentList.Add(typeof(Example.Program).Assembly.Location);
-            start.ArgumentList.Add(page.Address + "index.html");
+            start.ArgumentList.Add(page.Address + "site/index.html");
             using (Process host = Process.Start(start))
             {
                 host.StandardInput.WriteLine("click button");

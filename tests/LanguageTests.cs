@@ -31,12 +31,17 @@ namespace DLRScript.Tests
         }
 
         [Fact]
-        public void JScriptSyntaxErrorsNameTheirLine()
+        public void JScriptErrorsNameTheirLineAndTryExpressionNoworkSeesTheGlobals()
         {
             Assert.Contains("alert: An error occurred:\nFollowing problems occured - \nscript error 0:Unexpected token ';' \n", page.LoadOutput);
             JSEngineHelper js = (JSEngineHelper)DLRScriptSetup.LoadLanguage("dlrjscript", null);
             Exception e = js.TryExpression_nowork("var a = 1;\nvar b = ;\n", "nowork", SourceCodeKind.Statements);
             Assert.StartsWith("Error in the following line of code (Script ID: nowork_js line:2 position9) -\nvar b = ;\n", e.Message);
+            JSEngineHelper scoped = new JSEngineHelper(js.ScriptingEngine, "", "jscript", "js");
+            scoped.globals = new Dictionary<string, object>() { { "fromGlobals", "given" } };
+            string output = page.Capture("", () => e = scoped.TryExpression_nowork("alert('nowork ' + fromGlobals);", "scoped", SourceCodeKind.Statements));
+            Assert.Null(e);
+            Assert.EndsWith("alert: nowork given\n", output);
         }
 
         [Fact]

@@ -34,8 +34,9 @@ jsapi.eval(""alert('from the browser')"")", "yes\nAda\nRome\n");
             string output = page.Run("dlrpython", @"
 kept = jsapi.setTimeout(""alert('kept timer')"", 20)
 jsapi.clearTimeout(jsapi.setTimeout(""alert('cleared timer')"", 10))
+jsapi.setTimeout('alert(""quoted timer"")', 30)
 jsapi.alert(type(kept).__name__)");
-            Assert.Equal("alert: int\nalert: kept timer\n", output);
+            Assert.Equal("alert: int\nalert: kept timer\nalert: quoted timer\n", output);
         }
 
         [Fact]
@@ -106,11 +107,11 @@ jsapi.alert(window.CurrentBookmark)", "no\nAda\n");
         public void JSHooksLoadedScansThePageAgainWithoutRerunningScripts()
         {
             JSHookApi hooks = (JSHookApi)HtmlPage.Window.GetProperty(JSHookApi.JSSCRIPTABLEOBJECT);
-            int downloads = page.Requests["/script.py"];
+            int downloads = page.Requests["/site/script.py"];
             string output = page.Capture("", () => HtmlPage.Window.Eval("JSHooks.ScriptEnvironmentLoaded()"));
             Assert.True(hooks.IsLoaded);
             Assert.Equal("", output);
-            Assert.True(page.Requests["/script.py"] > downloads);
+            Assert.True(page.Requests["/site/script.py"] > downloads);
         }
 
         [Fact]

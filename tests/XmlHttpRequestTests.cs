@@ -27,9 +27,11 @@ namespace DLRScript.Tests
             int file = output.IndexOf("alert: py from script.py\n");
             int inline = output.IndexOf("alert: py inline after script.py\n");
             int fallback = output.IndexOf("alert: py fallback for missing.py\n");
+            int secure = output.IndexOf("alert: py fallback for secure.py\n");
             int after = output.IndexOf("alert: js title");
-            Assert.True(before >= 0 && before < file && file < inline && inline < fallback && fallback < after, output);
+            Assert.True(before >= 0 && before < file && file < inline && inline < fallback && fallback < secure && secure < after, output);
             Assert.Equal(output.IndexOf("fallback for missing.py"), output.LastIndexOf("fallback for missing.py"));
+            Assert.DoesNotContain(page.Requests.Keys, path => path.Contains("secure.py"));
         }
 
         [Fact]
@@ -41,8 +43,11 @@ req.send()
 jsapi.alert(req.responseText + str(req.responseXml))
 req.open('GET', base + 'note.xml', False)
 req.send()
-jsapi.alert(req.responseXml.GetType().Name)");
-            Assert.Equal("alert: plain text\nNone\nalert: XmlDoc\n", output);
+jsapi.alert(req.responseXml.GetType().Name)
+req.open('GET', '../plain.txt', False)
+req.send()
+jsapi.alert(req.responseText)");
+            Assert.Equal("alert: plain text\nNone\nalert: XmlDoc\nalert: plain text\n\n", output);
         }
 
         [Fact]
@@ -67,14 +72,23 @@ jsapi.alert(req.responseText)");
         }
 
         [Fact]
-        public void StatusLineAndHeadersInTheBodyAreParsed()
+        public void StatusAndHeadersComeFromTheResponseOrAStatusLineInTheBody()
         {
             string output = Request(@"
+req.open('GET', base + 'answer.json', False)
+req.send()
+jsapi.alert(req.status + '|' + req.statusText + '|' + req.responseText + '|' + req.getResponseHeader('X-Served'))
+jsapi.alert(req.getAllResponseHeaders())
 req.open('GET', base + 'status.txt', False)
 req.send()
-jsapi.alert(req.status + '|' + req.statusText + '|' + req.getResponseHeader('X-Kind') + '|' + req.getResponseHeader('Set-Cookie'))
+jsapi.alert(req.status + '|' + req.statusText + '|' + req.getResponseHeader('X-Kind') + '|' + req.getResponseHeader('Set-Cookie') + '|' + req.getResponseHeader('X-Absent'))
 jsapi.alert(req.getAllResponseHeaders() + req.responseText)");
-            Assert.Equal("alert: 201|Created| test| flavour=plain\nalert: X-Kind: test\nSet-Cookie: flavour=plain\nthe body\n\n", output);
+            string[] alerts = output.Split("alert: ");
+            Assert.Equal("200|OK|{\"answer\": 42}\n| yes\n", alerts[1]);
+            Assert.Contains("X-Served: yes\n", alerts[2]);
+            Assert.Equal("201|Created| test| flavour=plain|\n", alerts[3]);
+            Assert.Contains("X-Served: yes\n", alerts[4]);
+            Assert.EndsWith("\nX-Kind: test\nSet-Cookie: flavour=plain\nthe body\n\n", alerts[4]);
         }
 
         [Fact]

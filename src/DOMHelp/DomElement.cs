@@ -44,7 +44,7 @@ namespace DLRScript.DOMHelp
             return e;
         }
         public override DomNode appendChild(DomNode newChild) {
-            text += newChild;
+            text += newChild.text;
             return newChild;
         }
     }

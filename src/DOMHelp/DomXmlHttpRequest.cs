@@ -30,7 +30,7 @@ namespace DLRScript.DOMHelp
         public void abort() {if (_webClient != null) _webClient.Abort(); }
         public string getAllResponseHeaders() { return _allHeaders; }
         public string getResponseHeader(string name) {
-            if (_responseHeaders != null)
+            if (_responseHeaders != null && _responseHeaders.ContainsKey(name))
                 return _responseHeaders[name];
             return "";
         }
@@ -61,8 +61,8 @@ namespace DLRScript.DOMHelp
 
             if (_uri.StartsWith("./")) _uri = _uri.Substring(2);
             Uri u;
-            if (!Uri.TryCreate(_uri, UriKind.Absolute, out u))
-            {//just a path
+            if (!Uri.TryCreate(System.Windows.Browser.HtmlPage.Document.DocumentUri, _uri, out u))
+            {//not an address, even beside the page: just a path
                 bu.Path = _uri;
             }
             else
@@ -120,15 +120,20 @@ namespace DLRScript.DOMHelp
            if (_response == null) return;
             StringBuilder sb = new StringBuilder();
             StreamReader sr = new StreamReader(_response.GetResponseStream());
+            _httpStatus = ((int)_response.StatusCode).ToString();
+            _httpStatusDesc = _response.StatusDescription;
+            foreach (string header in _response.Headers.AllKeys)
+                ProcessLine2ThroughN(header + ": " + _response.Headers[header], sr, sb);
+            _allHeaders = sb.ToString();
             if (!sr.EndOfStream)
             {
                 string line = sr.ReadLine();
-                if (line.ToLower().StartsWith("http")) {//returns http/1.1 200 OK or depends if server fwds on headers etc.
+                if (line.ToLower().StartsWith("http/")) {//returns http/1.1 200 OK or depends if server fwds on headers etc.
                     string[] httpparts = line.Split(' ');
                     _httpInfo = httpparts[0];
                     if(httpparts.Length > 1) _httpStatus = httpparts[1];
                     if(httpparts.Length > 2) _httpStatusDesc = line.Substring(_httpInfo.Length+1+_httpStatus.Length+1).Trim();
-                } else  ProcessLine2ThroughN(line, sr, sb);
+                } else  _result = line + "\n" + sr.ReadToEnd();
                 while (!sr.EndOfStream)
                 {
                     line = sr.ReadLine();
@@ -136,6 +141,7 @@ namespace DLRScript.DOMHelp
                  } 
                 _allHeaders = sb.ToString();
             }
+            sr.Close();
         }
 
         private void ProcessLine2ThroughN(string line, StreamReader sr, StringBuilder sb) {
@@ -154,10 +160,10 @@ namespace DLRScript.DOMHelp
                 header = line.Substring(0, colonLoc);
                 headerVal = line.Substring(colonLoc + 1);
                 if (header.ToLower() == "set-cookie") setCookie(headerVal);
-                _responseHeaders.Add(header, headerVal);
+                _responseHeaders[header] = headerVal;
             }
             else
-            {//no colon - the first line may be a server version string rather than a header, so treat the rest as the body
+            {//no colon - not a header, so treat this line and the rest as the body
                 _result = line + "\n" + sr.ReadToEnd();
                 return;
             }
@@ -174,7 +180,7 @@ namespace DLRScript.DOMHelp
                 cookieVal = cookieValue.Substring(equalLoc + 1);
             }
             else cookieName = cookieValue;
-            _responseCookies.Add(cookieName, cookieVal);
+            _responseCookies[cookieName] = cookieVal;
         }
         public void setRequestHeader(string name, string value) { _requestHeaders.Add(name,value); }
         public string responseText { get { return _result; } }

@@ -86,7 +86,7 @@ namespace DLRScript.ScriptEngine
             if (!fileToLoad.ToString().ToLower().Contains("http://"))
             {
                 webClient.BaseAddress = BaseAddress;
-                webClient.DownloadStringAsync(new Uri(webClient.BaseAddress.ToString() + fileToLoad.ToString()));
+                webClient.DownloadStringAsync(new Uri(new Uri(webClient.BaseAddress), fileToLoad.ToString()));
             }
             else
             {

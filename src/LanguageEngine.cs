@@ -154,7 +154,7 @@ namespace DLRScript
             return e;
         }
 
-        public virtual Exception TrExp2(string text, string scriptid, SourceCodeKind kind)
+        public virtual Exception TryExpressionWithoutListener(string text, string scriptid, SourceCodeKind kind)
         {
             Exception e = null;
             try

@@ -88,8 +88,8 @@ namespace DLRScript
                         t2 = (string)n.GetProperty("innerText");
                     if (t2 == null || t2.Length == 0)
                         t2 = (string)n.GetProperty("textContent");
-                    scripts[scriptCount].Script2 = t2;
-                    scripts[scriptCount].ScriptID2 = t + scriptCount.ToString();
+                    scripts[scriptCount].InlineScript = t2;
+                    scripts[scriptCount].InlineScriptID = t + scriptCount.ToString();
                     scripts[scriptCount].ScriptID = "";
                     if ( src != null && src.ToString().Length != 0)
                     {
@@ -103,8 +103,8 @@ namespace DLRScript
                         scripts[scriptCount].ScriptLoading = false;
                         scripts[scriptCount].Script = t2;
                         scripts[scriptCount].ScriptID = t + scriptCount.ToString(); ;
-                        scripts[scriptCount].Script2 = "";
-                        scripts[scriptCount].ScriptID2 = "";
+                        scripts[scriptCount].InlineScript = "";
+                        scripts[scriptCount].InlineScriptID = "";
                      }
                 }
             }
@@ -132,14 +132,14 @@ namespace DLRScript
            {
                if (si.Script.Trim().Length > 0)
                    runScript(si.ScriptRunner, si.Script, si.ScriptID);
-               runScript(si.ScriptRunner, si.Script2, si.ScriptID2);
+               runScript(si.ScriptRunner, si.InlineScript, si.InlineScriptID);
            }
            System.Windows.Browser.HtmlPage.Window.SetProperty("status", "");
        }    
-       private void runScript(LanguageEngine runner, string scriptToRun, string scritpID)
+       private void runScript(LanguageEngine runner, string scriptToRun, string scriptID)
        {
            scriptRunner = runner;
-            Exception ex = scriptRunner.TryExpression(scriptToRun.Trim()+"\n", scritpID);
+            Exception ex = scriptRunner.TryExpression(scriptToRun.Trim()+"\n", scriptID);
             if (ex != null)
             {
                 alert("An error occurred:\n" + ex.Message);

@@ -14,8 +14,8 @@ namespace DLRScript
 
        ScriptScope scope = null;
 
-        public RubyEngineHelper(Microsoft.Scripting.Hosting.ScriptEngine Engine, string Test, string LongName, string ShortName, RubyExecutionContext RubyExecCtxt)
-            : base(Engine, Test, LongName, ShortName)
+        public RubyEngineHelper(Microsoft.Scripting.Hosting.ScriptEngine Engine, string setup_code, string LongName, string ShortName, RubyExecutionContext RubyExecCtxt)
+            : base(Engine, setup_code, LongName, ShortName)
         {
             rubyExecCtxt = RubyExecCtxt;
         }

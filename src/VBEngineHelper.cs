@@ -9,8 +9,8 @@ namespace DLRScript
 {
     public class VBEngineHelper : LanguageEngine
     {
-        public VBEngineHelper(Microsoft.Scripting.Hosting.ScriptEngine Engine, string Test, string LongName, string ShortName)
-            : base(Engine, Test, LongName, ShortName)
+        public VBEngineHelper(Microsoft.Scripting.Hosting.ScriptEngine Engine, string setup_code, string LongName, string ShortName)
+            : base(Engine, setup_code, LongName, ShortName)
         {
 
         }

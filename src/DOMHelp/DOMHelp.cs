@@ -65,9 +65,9 @@ namespace DLRScript.DOMHelp
         /// The returned browser window gets its own wrapper, so later calls on the result act on
         /// that window rather than on this one.
         /// </summary>
-        public DomWindow Navigate(Uri uri, string Target, string TargeFeatures)
+        public DomWindow Navigate(Uri uri, string Target, string TargetFeatures)
         {
-            return new DomWindow(window.Navigate(uri, Target, TargeFeatures));
+            return new DomWindow(window.Navigate(uri, Target, TargetFeatures));
         }
         public void NavigateToBookmark(string bookmark)
         {

@@ -10,7 +10,7 @@ namespace DLRScript.DOMHelp
     {
         public enum readystatevalues { unintialized =0,loading =1,loaded =2,interactive =3,complete = 4 }
         HttpWebResponse _response = null;
-        HttpWebRequest _webClient;
+        HttpWebRequest _request;
         string _result;
         string _uri;
         string _httpMethod;
@@ -27,7 +27,7 @@ namespace DLRScript.DOMHelp
         string _httpStatusDesc;
 
         public DomXmlHttpRequest(){}
-        public void abort() {if (_webClient != null) _webClient.Abort(); }
+        public void abort() {if (_request != null) _request.Abort(); }
         public string getAllResponseHeaders() { return _allHeaders; }
         public string getResponseHeader(string name) {
             if (_responseHeaders != null && _responseHeaders.ContainsKey(name))
@@ -77,27 +77,27 @@ namespace DLRScript.DOMHelp
            if (_uname.Trim().Length > 0) bu.UserName = _uname;
            if (_pwd.Length > 0) bu.Password = _pwd;
            if (parms.Length > 0 && _httpMethod.ToUpper() == "GET") bu.Query = parms;
-           _webClient = (HttpWebRequest) WebRequest.Create(bu.Uri);
-           _webClient.Method = _httpMethod;
+           _request = (HttpWebRequest) WebRequest.Create(bu.Uri);
+           _request.Method = _httpMethod;
 
            foreach (KeyValuePair<string, string> kvp in _requestHeaders)
            {
-                _webClient.Headers[kvp.Key] = kvp.Value;    
+                _request.Headers[kvp.Key] = kvp.Value;    
            }
            
            if (_httpMethod.ToUpper() != "GET" && parms.Length > 0)
            {
-               IAsyncResult asyncResult = _webClient.BeginGetRequestStream(null, null);
-               StreamWriter sw = new StreamWriter(_webClient.EndGetRequestStream(asyncResult));
+               IAsyncResult asyncResult = _request.BeginGetRequestStream(null, null);
+               StreamWriter sw = new StreamWriter(_request.EndGetRequestStream(asyncResult));
                sw.Write(parms);
                sw.Close();
            }
            if (_Async) {
-               _webClient.BeginGetResponse(new AsyncCallback(retrieveRequestAsync), null);
+               _request.BeginGetResponse(new AsyncCallback(retrieveRequestAsync), null);
            }
            else {
-                IAsyncResult responseResult = _webClient.BeginGetResponse(null,null);
-                _response = (HttpWebResponse) _webClient.EndGetResponse(responseResult);
+                IAsyncResult responseResult = _request.BeginGetResponse(null,null);
+                _response = (HttpWebResponse) _request.EndGetResponse(responseResult);
                 parseResponse();
             }
         }
@@ -109,7 +109,7 @@ namespace DLRScript.DOMHelp
             }
             else
             {
-                _response = (HttpWebResponse)_webClient.EndGetResponse(result);
+                _response = (HttpWebResponse)_request.EndGetResponse(result);
                 if (localEvent != null) localEvent((int)readystatevalues.loaded);
                 parseResponse();
                 if(localEvent != null) localEvent((int)readystatevalues.complete);

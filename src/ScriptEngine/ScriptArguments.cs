@@ -16,7 +16,7 @@ namespace DLRScript.ScriptEngine
         private List<DLRSErrorItem> _Errors = new List<DLRSErrorItem>();
         public List<DLRSErrorItem> Errors { get { return _Errors; } }
 
-        public override void ErrorReported(ScriptSource src, string msg, SourceSpan spn, int errCode, Severity severty)
+        public override void ErrorReported(ScriptSource src, string msg, SourceSpan spn, int errCode, Severity severity)
         {
             // Adds one item per report, in the order the compiler raises them; the list is never
             // cleared, so each compile needs a fresh listener.
@@ -24,7 +24,7 @@ namespace DLRScript.ScriptEngine
             { 
                 errorCode = errCode, 
                 message = msg, 
-                severity = severty, 
+                severity = severity, 
                 source = src, 
                 span = spn
             });

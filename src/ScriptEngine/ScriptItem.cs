@@ -2,8 +2,8 @@
  * Holds one script's text and the engine that will run it, and fetches that text over the web when
  * it comes from a file. LoadScriptFile starts an asynchronous download. The completion handler
  * stores the result in Script, clears ScriptLoading and webClient, and reports success through
- * DoneLoading. Script2 acts as a fallback: when the download fails or returns only whitespace, a
- * non-empty Script2 replaces Script and the load still counts as a success.
+ * DoneLoading. InlineScript acts as a fallback: when the download fails or returns only whitespace, a
+ * non-empty InlineScript replaces Script and the load still counts as a success.
  */
 using System;
 using System.Linq;
@@ -21,17 +21,17 @@ namespace DLRScript.ScriptEngine
         {
             ScriptRunner = null;
             Script = "";
-            Script2 = "";
+            InlineScript = "";
             ScriptLoading = false;
             webClient = null;
         }
 
         public LanguageEngine ScriptRunner { get; set; }
         public string Script { get; set; }
-        public string Script2 { get; set; }
+        public string InlineScript { get; set; }
         public bool ScriptLoading { get; set; }
         public string ScriptID { get; set; }
-        public string ScriptID2 { get; set; }
+        public string InlineScriptID { get; set; }
         public WebClient webClient { get; set; }
 
         public void RaiseDoneLoading(bool result)
@@ -50,7 +50,7 @@ namespace DLRScript.ScriptEngine
             {
                 webClient = null;
                 // Cancellation is checked first and always reports false, without trying the
-                // Script2 fallback.
+                // InlineScript fallback.
                 if (e.Cancelled)
                 {
                     ScriptLoading = false;
@@ -61,10 +61,10 @@ namespace DLRScript.ScriptEngine
                 // way.
                 if ((e.Error != null) || (e.Result == null) || (e.Result.Trim().Length == 0))
                 {
-                    if ((Script2 != null) && (Script2.Length != 0))
+                    if ((InlineScript != null) && (InlineScript.Length != 0))
                     {
-                        Script = Script2;
-                        Script2 = "";
+                        Script = InlineScript;
+                        InlineScript = "";
                         ScriptLoading = false;
                         RaiseDoneLoading(true);
                     }

@@ -118,9 +118,8 @@ next
                     return new VBEngineHelper(vbEngine, vb_pre, "vb", "vb");
                 }
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                string err = e.Message;
             }
             return null;
         }

@@ -41,10 +41,8 @@ namespace DLRScript
         public Exception TryExpression_nowork(string text, string scriptid, SourceCodeKind kind)
         {
             Exception e = null;
-            ErrorSink errsink = HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             ScriptSource source = null;
             SourceUnit sourceUnit = null;
-            CompilerContext cc = null;
             // Whatever kind the caller passes, the text is always run as interactive code.
             kind = SourceCodeKind.InteractiveCode;
 
@@ -52,7 +50,6 @@ namespace DLRScript
             {
                 //trap error messages by redirecting to output stream
                 System.IO.MemoryStream outStream = new System.IO.MemoryStream();
-                System.IO.StreamReader outAltReader = new System.IO.StreamReader(outStream);
                 System.IO.TextWriter outAltWriter = new System.IO.StringWriter();
                 engine.Runtime.IO.SetErrorOutput(outStream, outAltWriter);
 
@@ -65,7 +62,6 @@ namespace DLRScript
                 // looked up in the latest text.
                 sourceCodeUnits[scriptid] = source;
                 sourceUnit = HostingHelpers.GetSourceUnit(source);
-                cc = new CompilerContext(sourceUnit, cmpOptions, errsink);
 
                 //compile first to find out if there are errors
                 source.Compile(cmpOptions);

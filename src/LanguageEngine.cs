@@ -110,17 +110,14 @@ namespace DLRScript
         public virtual Exception TryExpression(string text, string scriptid, SourceCodeKind kind)
         {
             Exception e = null;
-            ErrorSink errsink = HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             DLRSErrorListener el = new DLRSErrorListener();
             ScriptSource source = null;
-            CompilerContext cc = null;
 
             try
             {
                 CompilerOptions cmpOptions = engine.GetCompilerOptions();
                 
                 source = engine.CreateScriptSourceFromString(text, scriptid + "_" + shortName, kind);
-                cc = new CompilerContext(HostingHelpers.GetSourceUnit(source), cmpOptions, errsink);
 
                 // Compiling with the listener records syntax errors in el.Errors, so the report
                 // below can list every one of them, not only the exception thrown.
@@ -168,7 +165,6 @@ namespace DLRScript
             catch (Exception ex)
             {
                 e = ex;
-                ErrorSink errsink = HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             }
             return e;
         }

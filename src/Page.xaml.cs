@@ -84,7 +84,7 @@ namespace DLRScript
 
                     string t2 = (string)n.GetProperty("Text");
                     object src = n.GetProperty("src");
-                    if (t2 == null || t2.ToString().Length == 0)
+                    if (t2 == null || t2.Length == 0)
                         t2 = (string)n.GetProperty("innerText");
                     if (t2 == null || t2.Length == 0)
                         t2 = (string)n.GetProperty("textContent");
@@ -96,13 +96,13 @@ namespace DLRScript
                         scripts[scriptCount].ScriptLoading = true;
                         scripts[scriptCount].ScriptID = src.ToString().Replace("\\","/").Split(new[] { '/' }).Last();
                         scripts[scriptCount].DoneLoading += new Action<bool>(checkDone);
-                        scripts[scriptCount].LoadScriptFile(src.ToString(), (GetBaseAddress()).ToString());
+                        scripts[scriptCount].LoadScriptFile(src.ToString(), GetBaseAddress().ToString());
                     }
                     else if (t2 != null && t2.Length != 0)
                     {
                         scripts[scriptCount].ScriptLoading = false;
                         scripts[scriptCount].Script = t2;
-                        scripts[scriptCount].ScriptID = t + scriptCount.ToString(); ;
+                        scripts[scriptCount].ScriptID = t + scriptCount.ToString();
                         scripts[scriptCount].InlineScript = "";
                         scripts[scriptCount].InlineScriptID = "";
                      }
@@ -121,7 +121,7 @@ namespace DLRScript
            if (isScanningForScripts || ScriptsRan) return false;
            else
            {
-               var q = from si in scripts where si.ScriptLoading == true select new { ld = si.ScriptLoading };
+               var q = from si in scripts where si.ScriptLoading select si;
                return q.Count() == 0;
            }
        }
@@ -155,8 +155,7 @@ namespace DLRScript
             if(!document.DocumentUri.IsUnc) bu.Path = document.DocumentUri.AbsolutePath.Substring(0, document.DocumentUri.AbsolutePath.LastIndexOf('/') + 1);
             else bu.Path = "\\";    
 
-            System.Uri baseuri = bu.Uri;
-            return baseuri;
+            return bu.Uri;
         }
         private Dictionary<string, object> SetGlobals() {
             Dictionary<string, object> globals = new Dictionary<string, object>();

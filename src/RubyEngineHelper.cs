@@ -32,13 +32,11 @@ namespace DLRScript
         public Exception TryExpression(string text, string scriptid, SourceCodeKind kind)
         {
             Exception ex = null;
-            ErrorSink errorSink =  HostingHelpers.GetLanguageContext(engine).GetCompilerErrorSink();
             DLRScript.ScriptEngine.DLRSErrorListener errList = new DLRScript.ScriptEngine.DLRSErrorListener();
             try
             {
                 CompilerOptions options = engine.GetCompilerOptions(); 
                 ScriptSource src = engine.CreateScriptSourceFromString(text, scriptid + "_" + shortName, kind);
-                CompilerContext compContext = new CompilerContext(HostingHelpers.GetSourceUnit(src), options, errorSink);
                 CompiledCode code = src.Compile(options, errList);
                 if (scope == null)
                 {
@@ -65,7 +63,7 @@ namespace DLRScript
         
         public void ExecCommand(string methodName)
         {
-            Exception ex = TryExpression(methodName + "()", "Script", SourceCodeKind.Expression);
+            TryExpression(methodName + "()", "Script", SourceCodeKind.Expression);
         }
    }
 }

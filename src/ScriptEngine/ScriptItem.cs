@@ -83,14 +83,14 @@ namespace DLRScript.ScriptEngine
                 }
             };
 
-            if (!fileToLoad.ToString().ToLower().Contains("http://"))
+            if (!fileToLoad.ToLower().Contains("http://"))
             {
                 webClient.BaseAddress = BaseAddress;
-                webClient.DownloadStringAsync(new Uri(new Uri(webClient.BaseAddress), fileToLoad.ToString()));
+                webClient.DownloadStringAsync(new Uri(new Uri(webClient.BaseAddress), fileToLoad));
             }
             else
             {
-                webClient.DownloadStringAsync(new Uri(fileToLoad.ToString()));
+                webClient.DownloadStringAsync(new Uri(fileToLoad));
             }
         }
     }
